@@ -109,8 +109,6 @@ namespace ValhallaTraderBridge
         }
     }
 
-    // --- HOVER TEXT (TOOLTIP) PATCHES ---
-
     [HarmonyPatch(typeof(TraderNpc), "GetHoverText")]
     public static class Patch_TraderNpc_GetHoverText
     {
