@@ -76,7 +76,7 @@ public class PluginTests : IDisposable
         foreach (var (trader, _, _) in traders)
         {
             Assert.True(trader.Interact(player, false, false));
-            Assert.DoesNotContain("<color", (string)trader.GetHoverText());
+            Assert.DoesNotContain("<color", trader.GetHoverText());
         }
     }
 
